@@ -1,0 +1,187 @@
+using System;
+using ZWTraffic.LightsWindow;
+using ZwSoft.ZwCAD.ApplicationServices;
+using ZwSoft.ZwCAD.DatabaseServices;
+using ZwSoft.ZwCAD.EditorInput;
+using ZwSoft.ZwCAD.Geometry;
+using ZWTraffic.LightsWindow.Utilities;
+using Library;
+using ZWLibrary;
+
+namespace ZWTraffic.LightsWindow.Traces
+{
+    class TraceDrawer
+    {
+        /// <summary>
+        /// Draws lines of reservation of individual routes
+        /// </summary>
+        internal static void StopLine(ITextProvider texts)
+        {
+            Document doc = ZwSoft.ZwCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
+            Editor editor = doc.Editor;
+            Database database = doc.Database;
+            // The application name must be registered before addXData tags the new line.
+            XDataManager.registerApp("ZWTraffic", doc.Database);
+
+
+            PromptPointOptions ppo = new PromptPointOptions("\n"+texts.get("IDS_Lights_StopLine_SPoint")); // Prompt początkowy
+            ppo.Keywords.Add(texts.get("IDS_Settings"));
+            
+            PromptPointResult resstart = editor.GetPoint(ppo);
+            // After the settings dialog closes, the status is still Keyword, so the command ends
+            // and must be run again to draw.
+            if (resstart.Status == PromptStatus.Keyword)
+            {
+                TracesSettings_dlg newsettings = new TracesSettings_dlg(texts);
+                newsettings.ShowDialog();
+            }
+            if (resstart.Status != PromptStatus.OK) return;
+
+            Polyline lineRouteReservation = new Polyline();
+            // Start and end widths equal give a constant-width polyline.
+            lineRouteReservation.AddVertexAt(0, resstart.Value.As2D(), 0, TracesSettings.LineWidth,TracesSettings.LineWidth);
+            ppo = new PromptPointOptions("\n"+texts.get("IDS_Lights_StopLine_EndPoint"));
+            ppo.UseBasePoint = true;
+            ppo.BasePoint = resstart.Value;
+            resstart = editor.GetPoint(ppo);
+            if (resstart.Status != PromptStatus.OK) return;
+            lineRouteReservation.AddVertexAt(1, resstart.Value.As2D(), 0, TracesSettings.LineWidth, TracesSettings.LineWidth);
+            lineRouteReservation.Color = TracesSettings.StopLineColor;
+            using (Transaction trans = database.TransactionManager.StartTransaction())
+            {
+                // The line must be in the database before it has an Id for moving to a layer.
+                ZWDrawer.Add(lineRouteReservation, trans);
+                    // with this server, we put the crossings on the layer which you define
+                string layerName ="ZWTraffic_Sygnalizacja_Trasy";
+                ObjectIdCollection Lines = new ObjectIdCollection();
+
+                Lines.Add(lineRouteReservation.Id);
+                Tools.PutEntitiesOnLayer(layerName, Lines);
+                trans.Commit();
+            }
+            // Called after the commit because addXData opens the entity by Id in its own
+            // transaction.
+            XDataManager.addXData(lineRouteReservation, "StopLine", null, null);
+        }
+        /// <summary>
+        /// Function to insert symbols
+        /// </summary>
+        /// <param name="typ">Symbol type to be inserted</param>
+        /// <param name="point">The point where the symbol should be entered</param>
+        /// <param name="tr">Object containing the necessary information to execute the command</param>
+        internal static void InsertSymbol(string typ,Point3d point,Transaction tr)
+        {
+            Document doc = Application.DocumentManager.MdiActiveDocument;
+            Editor editor= doc.Editor;
+            Database database = doc.Database;
+            
+            BlockTable blockTable = (BlockTable)tr.GetObject(database.BlockTableId, OpenMode.ForRead);
+            BlockTableRecord blockTableRecord = (BlockTableRecord)tr.GetObject(blockTable[BlockTableRecord.ModelSpace],
+                OpenMode.ForWrite);
+
+
+            if (typ == "Kolizja_doj")
+            {
+
+                Circle circle = new Circle();
+                circle.Center = point;
+                // With SymbolsSize 2 the filled circle has radius 1.
+                circle.Radius = TracesSettings.SymbolsSize *0.5;
+                circle.Color = TracesSettings.TrafficLineColor;
+                ZWDrawer.Add(circle, tr);
+                string x = "ZWTraffic_Sygnalizacja_Trasy";
+                ObjectIdCollection y = new ObjectIdCollection();
+                y.Add(circle.Id);
+                Tools.PutEntitiesOnLayer(x, y);
+
+                Hatch hatch = new Hatch();
+                hatch.SetHatchPattern(HatchPatternType.PreDefined, "SOLID");
+                hatch.Associative = true;
+                hatch.Color = TracesSettings.TrafficLineColor;
+                ZWDrawer.Add(hatch, tr);
+                x = "ZWTraffic_Sygnalizacja_Trasy";
+                y = new ObjectIdCollection();
+                y.Add(hatch.Id);
+                Tools.PutEntitiesOnLayer(x, y);
+                // The loop is appended after the hatch is in the database, so the circle it bounds
+                // must already be added.
+                hatch.AppendLoop(HatchLoopTypes.Outermost, new ObjectIdCollection() { circle.ObjectId });
+            }
+            else if (typ == "Kolizja_ewak")
+            {
+               
+
+                Circle bigcircle = new Circle();
+                bigcircle.Center = point;
+                // Inner filled circle: with SymbolsSize 2 the radius is 1 - 0.4 = 0.6, inside the
+                // outline circle of radius 1 drawn below.
+                bigcircle.Radius = TracesSettings.SymbolsSize *0.5-TracesSettings.SymbolsSize*0.2;
+                bigcircle.Color = TracesSettings.TrafficLineColor;
+                ZWDrawer.Add(bigcircle, tr);
+                string x = "ZWTraffic_Sygnalizacja_Trasy";
+                ObjectIdCollection y = new ObjectIdCollection();
+                y.Add(bigcircle.Id);
+                Tools.PutEntitiesOnLayer(x, y);
+
+
+                Hatch hatch = new Hatch();
+                hatch.SetHatchPattern(HatchPatternType.PreDefined, "SOLID");
+                hatch.Associative = true;
+                hatch.Color = TracesSettings.TrafficLineColor;
+                hatch.EvaluateHatch(true);
+                ZWDrawer.Add(hatch, tr);
+                x = "ZWTraffic_Sygnalizacja_Trasy";
+                y = new ObjectIdCollection();
+                y.Add(hatch.Id);
+                Tools.PutEntitiesOnLayer(x, y);
+                hatch.AppendLoop(HatchLoopTypes.Outermost, new ObjectIdCollection() { bigcircle.ObjectId });
+               
+                // Outer ring with no colour set, unlike the other symbol parts.
+                bigcircle = new Circle();
+                bigcircle.Center = point;
+                bigcircle.Radius = TracesSettings.SymbolsSize*0.5;
+                ZWDrawer.Add(bigcircle, tr);
+                x = "ZWTraffic_Sygnalizacja_Trasy";
+                y = new ObjectIdCollection();
+                y.Add(bigcircle.Id);
+                Tools.PutEntitiesOnLayer(x, y);
+
+            }
+
+            else if (typ == "Kolizja_pojpoj")
+            {
+                // One polyline traces three strokes through the point, each returning to the
+                // centre: horizontal, vertical, then both diagonals, with half-length SymbolsSize
+                // (2 by default).
+                Polyline lineCollition = new Polyline();
+                Point2d X = point.As2D();
+                double Leng = TracesSettings.SymbolsSize;
+                double W = TracesSettings.LineWidth;
+                lineCollition.AddVertexAt(0, X, 0, W, W);
+                lineCollition.AddVertexAt(1, new Point2d(X.X - Leng, X.Y), 0, W, W);
+                lineCollition.AddVertexAt(2, new Point2d(X.X + Leng, X.Y), 0, W, W);
+                lineCollition.AddVertexAt(3, X, 0, W, W);
+                lineCollition.AddVertexAt(4, new Point2d(X.X , X.Y -Leng), 0, W, W);
+                lineCollition.AddVertexAt(5, new Point2d(X.X , X.Y +Leng), 0, W, W);
+                lineCollition.AddVertexAt(6, X, 0, W, W);   
+                lineCollition.AddVertexAt(7, new Point2d(X.X - Leng, X.Y + Leng), 0, W, W);
+                lineCollition.AddVertexAt(8, new Point2d(X.X + Leng, X.Y - Leng), 0, W, W);
+                lineCollition.AddVertexAt(9, X, 0, W, W);
+                lineCollition.AddVertexAt(10, new Point2d(X.X + Leng, X.Y + Leng), 0, W, W);
+                lineCollition.AddVertexAt(11, new Point2d(X.X - Leng, X.Y -Leng), 0, W, W);
+
+                // Overrides the per-vertex widths; with LineWidth 1 the drawn width is 0.1.
+                lineCollition.ConstantWidth= 0.1*W;
+                lineCollition.Color = TracesSettings.TrafficLineColor;
+                ZWDrawer.Add(lineCollition, tr);
+                string x = "ZWTraffic_Sygnalizacja_Trasy";
+                ObjectIdCollection y = new ObjectIdCollection();
+                y.Add(lineCollition.Id);
+                Tools.PutEntitiesOnLayer(x, y);
+
+
+            }
+        }
+
+    }
+}
