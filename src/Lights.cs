@@ -27,6 +27,11 @@ namespace ZWTraffic.LightsWindow
 		private ITextProvider texts;
 
 		/// <summary>
+		/// Set while a recompute runs, so the values it writes start no other.
+		/// </summary>
+		private bool recomputing;
+
+		/// <summary>
 		/// The grids are built from ListTraces. If the programme cannot be filled from them, the
 		/// form closes before any handler or button is attached.
 		/// </summary>
@@ -149,7 +154,7 @@ namespace ZWTraffic.LightsWindow
 					{
 						// Wykres loads the chart from this file, not from the bitmap. A failed
 						// save is ignored, so the viewer shows whatever file is already there.
-						bitmap.Save(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\LightsChart.png");
+						bitmap.Save(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "LightsChart.png"));
 					}
 					catch
 					{
@@ -199,10 +204,11 @@ namespace ZWTraffic.LightsWindow
 		/// </summary>
 		private void DataGridView_CellValueChanged(object sender, DataGridViewCellEventArgs e)
 		{
-			if (this.GroupsGridView == null)
+			if (this.GroupsGridView == null || this.recomputing)
 			{
 				return;
 			}
+			this.recomputing = true;
 			for (int i = 1; i < this.GroupsGridView.Columns.Count; i++)
 			{
 				try
@@ -264,6 +270,7 @@ namespace ZWTraffic.LightsWindow
 					this.GroupsGridView[i, 5].Value = this.texts.get("IDS_Estimate_error");
 				}
 			}
+			this.recomputing = false;
 		}
 
 		/// <summary>

@@ -70,7 +70,7 @@ namespace ZWTraffic.LightsWindow
 			};
 
 			string loc = "";
-			loc = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\LightsChart.png";
+			loc = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "LightsChart.png");
 			// Image.FromFile keeps the file locked until the image is disposed, so while this form
 			// is open a new save of the chart from Lights can fail.
 			pictureBox1.Image = System.Drawing.Image.FromFile(loc);
@@ -259,7 +259,7 @@ namespace ZWTraffic.LightsWindow
 			CB_czasmiedzyziel.UseVisualStyleBackColor = true;
 			CB_czasmiedzyziel.CheckedChanged += CB_CheckedChanged;
 			pictureBox1.BackgroundImageLayout = ImageLayout.None;
-			pictureBox1.ImageLocation = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + @"\LightsChart.png";
+			pictureBox1.ImageLocation = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), "LightsChart.png");
 			pictureBox1.Location = new System.Drawing.Point(12, 12);
 			pictureBox1.Name = "pictureBox1";
 			pictureBox1.Size = new System.Drawing.Size(690, 360);

@@ -10,11 +10,17 @@ using System.Linq.Expressions;
 
 namespace ZWTraffic.LightsWindow.FixedTime
 {
-    internal class FixedTimeProgram_cmd
+    public class FixedTimeProgram_cmd
     {
         public FixedTimeProgram_cmd() 
         {
         
+        }
+
+        [ZwSoft.ZwCAD.Runtime.CommandMethod("FixedTimeProgram")]
+        public static void FixedTimeProgram()
+        {
+            new SignalGroupConfiguration_dlg().ShowDialog();
         }
     }
     /// <summary>

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using ZwSoft.ZwCAD.DatabaseServices;
 using ZwSoft.ZwCAD.EditorInput;
 using ZwSoft.ZwCAD.Geometry;
-using ZwSoft.ZwCAD.Windows;
 using ZwApp = ZwSoft.ZwCAD.ApplicationServices.Core.Application;
 
 namespace ZWTraffic.LightsWindow.FixedTime
@@ -99,11 +98,13 @@ namespace ZWTraffic.LightsWindow.FixedTime
 
                 switch (keywords.StringResult)
                 {
-                    case "Dodaj":
+                    case "Dodaj strumienie":
                         selection = TracePicker.New(sg.entities);
                         break;
 
-                    case "Usuń":
+                    case "Usuń strumienie":
+                        foreach (Entity removed in TracePicker.New())
+                            selection.RemoveAll(entity => entity.Id == removed.Id);
                         break;
                 }
 
