@@ -178,13 +178,13 @@ namespace ZwSoft.ZwCAD.EditorInput
 					return new PromptSelectionResult { Status = selection.Count > 0 ? PromptStatus.OK : PromptStatus.Error, Value = selection };
 				}
 				ObjectId id = TryPoint(line, out Point3d point) ? Pick(point) : default;
-				if (!id.IsNull && !selection.Any(s => s.ObjectId == id))
-				{
-					selection.Add(new SelectedObject { ObjectId = id });
-				}
-				else if (id.IsNull)
+				if (id.IsNull)
 				{
 					WriteMessage("\nNothing selected.");
+				}
+				else if (!selection.Any(s => s.ObjectId == id))
+				{
+					selection.Add(new SelectedObject { ObjectId = id });
 				}
 			}
 		}

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 
 namespace ZWTraffic_Base
 {
@@ -11,12 +10,9 @@ namespace ZWTraffic_Base
 	{
 		private static readonly Dictionary<Color, SolidBrush> brushes = new Dictionary<Color, SolidBrush>();
 		private static Pen pen;
-		private static Pen dashPen;
 		private static Font font;
 
 		public static Pen Pen => pen ?? (pen = new Pen(Color.Black));
-
-		public static Pen DashPen => dashPen ?? (dashPen = new Pen(Color.Black) { DashStyle = DashStyle.Dash });
 
 		public static Font Font => font ?? (font = new Font(FontFamily.GenericSansSerif, 8f));
 
@@ -38,9 +34,8 @@ namespace ZWTraffic_Base
 		public static void DisposeResources()
 		{
 			pen?.Dispose();
-			dashPen?.Dispose();
 			font?.Dispose();
-			pen = dashPen = null;
+			pen = null;
 			font = null;
 			lock (brushes)
 			{

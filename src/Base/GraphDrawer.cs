@@ -57,7 +57,7 @@ namespace ZWTraffic_Base
 					g.DrawRectangle(GDIResources.Pen, Left, y, cycle * scale, h);
 					if (flags[1])
 					{
-						g.DrawString(s.signalGreen + " s", GDIResources.Font, black, Left + ((start + s.signalGreen / 2f) % cycle) * scale - 8, y - 14);
+						SpanLabel(g, start, s.signalGreen, cycle, scale, y - 14);
 					}
 
 					int end = start + s.signalGreen;
@@ -67,12 +67,20 @@ namespace ZWTraffic_Base
 						int evac = i == 0 ? evacs.Item1 : i == 1 ? evacs.Item2 : 0;
 						Bar(g, black, end, intergreens[i], cycle, scale, y + h + 6, 2);
 						Bar(g, GDIResources.Brush(Color.DimGray), end + intergreens[i] - evac, evac, cycle, scale, y + h + 4, 6);
-						g.DrawString(intergreens[i] + " s", GDIResources.Font, black, Left + ((end + intergreens[i] / 2f) % cycle) * scale - 8, y + h + 10);
+						SpanLabel(g, end, intergreens[i], cycle, scale, y + h + 10);
 					}
 					start = (end + intergreens[i]) % cycle;
 				}
 			}
 			return bitmap;
+		}
+
+		/// <summary>
+		/// Writes the length of the span in seconds over its middle, wrapping round the end of the cycle.
+		/// </summary>
+		private static void SpanLabel(Graphics g, int from, int length, int cycle, float scale, float y)
+		{
+			g.DrawString(length + " s", GDIResources.Font, GDIResources.Brush(Color.Black), Left + ((from + length / 2f) % cycle) * scale - 8, y);
 		}
 
 		/// <summary>
