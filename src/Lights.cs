@@ -124,16 +124,6 @@ namespace ZWTraffic.LightsWindow
 				// are used.
 				List<Signal> listSignals1 = Lights.GetListSignals(this.SignalsGridView, texts);
 				List<int> listIntergreens1 = Lights.GetListIntergreens(this.GroupsGridView, texts);
-				// Signal row i belongs to group column i + 1. Row 5 is checked against the yellow
-				// time plus row 4. This only warns; the chart is still drawn.
-				for (int i = 0; i < listSignals1.Count; i++)
-				{
-					Signal item = listSignals1[i];
-					if (Convert.ToInt32(this.GroupsGridView[i + 1, 5].Value) > item.signalYellow + Convert.ToInt32(this.GroupsGridView[i + 1, 4].Value))
-					{
-						MessageBox.Show(texts.get("IDS_Lights_Form_IntergreenWarning"));
-					}
-				}
 				// Chart options in order: green signal, green period, intergreen time,
 				// black-and-white. These are the same order and defaults as the checkboxes in
 				// Wykres.
@@ -147,24 +137,38 @@ namespace ZWTraffic.LightsWindow
 				(int, int) evacs = (0, 0);
 				try
 				{
+					// Signal row i belongs to group column i + 1. Row 5 is checked against the yellow
+					// time plus row 4. This only warns; the chart is still drawn. A row 5 or 4 that
+					// holds a message text instead of a number stops the chart with the error.
+					for (int i = 0; i < listSignals1.Count; i++)
+					{
+						Signal item = listSignals1[i];
+						if (Convert.ToInt32(this.GroupsGridView[i + 1, 5].Value) > item.signalYellow + Convert.ToInt32(this.GroupsGridView[i + 1, 4].Value))
+						{
+							MessageBox.Show(texts.get("IDS_Lights_Form_IntergreenWarning"));
+						}
+					}
 					// Only group columns 1 and 2 feed the row-4 pair passed to the chart.
 					evacs = (Convert.ToInt32(this.GroupsGridView[1, 4].Value), Convert.ToInt32(this.GroupsGridView[2, 4].Value));
-					Bitmap bitmap = GraphDrawer.rysujWykres(listSignals1, flags, listIntergreens1, evacs, texts);
+					using Bitmap bitmap = GraphDrawer.rysujWykres(listSignals1, flags, listIntergreens1, evacs, texts);
 					try
 					{
 						// Wykres loads the chart from this file, not from the bitmap. A failed
-						// save is ignored, so the viewer shows whatever file is already there.
+						// save shows a message and opens no viewer.
 						bitmap.Save(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "LightsChart.png"));
 					}
 					catch
 					{
+						MessageBox.Show(texts.get("IDS_Lights_Form_ErrorChart"));
+						return;
 					}
 				}
 				catch (Exception exception)
 				{
 					MessageBox.Show(exception.Message);
+					return;
 				}
-				// Opened even when drawing failed; its constructor reads LightsChart.png.
+				// Opened only on the chart just drawn and saved; its constructor reads LightsChart.png.
 				Wykres wykres = new Wykres(listSignals1, this, listIntergreens1, evacs, texts);
 				wykres.Show();
 			};

@@ -77,12 +77,11 @@ namespace ZWTraffic.LightsWindow
 
 					using (Transaction Tr = doc.Database.TransactionManager.StartTransaction())
 					{
-						// The entity is used after the transaction has been disposed, for reading
-						// its X-data only.
+						// The entity is read only while the transaction has it open.
 						EntityData = Tr.GetObject(selectionResult.ObjectId, OpenMode.ForRead) as Entity;
+						tmp_trace.XD = XDataManager.getXData(EntityData);
 					}
 					
-					tmp_trace.XD = XDataManager.getXData(EntityData);
 					tmp_trace.CalculateStreams();
 					traces.Add(tmp_trace);
 					i++;

@@ -32,9 +32,8 @@ namespace ZWTraffic.LightsWindow
 		/// </summary>
 		public void CalculateStreams()
 		{
-			// Each step reads typPunktu[i + 1], so on the last point it indexes past the end of
-			// the list and throws.
-			for (int i = 0; i < this.XD.punkt.Count; i++)
+			// Each step reads typPunktu[i + 1], so the last point only ends the segment before it.
+			for (int i = 0; i + 1 < this.XD.punkt.Count; i++)
 			{
 				// Types 0 to 2 mark the approach part; a segment counts when it runs from type 0
 				// or 1 into type 1 or 2.

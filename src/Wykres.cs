@@ -72,7 +72,7 @@ namespace ZWTraffic.LightsWindow
 			string loc = "";
 			loc = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "LightsChart.png");
 			// Image.FromFile keeps the file locked until the image is disposed, so while this form
-			// is open a new save of the chart from Lights can fail.
+			// is open a new save of the chart from Lights can fail; closing the form releases it.
 			pictureBox1.Image = System.Drawing.Image.FromFile(loc);
 
 			List<Signal> ls = new List<Signal>();
@@ -148,8 +148,6 @@ namespace ZWTraffic.LightsWindow
 			{
 				try
 				{
-					// Disposing the current image also releases the lock on the loaded file.
-					this.pictureBox1.Image!.Dispose();
 					// Drawing runs on a pool thread so the form stays responsive.
 					Bitmap newImage = await Task.Run(()=>
 					{
@@ -158,6 +156,8 @@ namespace ZWTraffic.LightsWindow
 
 					pictureBox1.Invoke(new Action(() =>
 					{
+						// The current image stays shown until the new one replaces it; disposing it also
+						// releases the lock on the loaded file.
 						if (pictureBox1.Image != null) pictureBox1.Image.Dispose(); // bezpieczne zwolnienie starego obrazu
 						pictureBox1.Image = newImage;
 					}));
@@ -187,6 +187,8 @@ namespace ZWTraffic.LightsWindow
 			{
 				components.Dispose();
 			}
+			// The shown image keeps LightsChart.png locked until it is disposed.
+			if (disposing) pictureBox1.Image?.Dispose();
 			base.Dispose(disposing);
 		}
 

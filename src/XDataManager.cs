@@ -109,7 +109,8 @@ namespace ZWTraffic.LightsWindow
             ResultBuffer rb = ent.XData;
             XData XData = new XData();
 
-            // Entities without XData give null, which callers use to drop untagged objects.
+            // Entities without XData give null, which callers use to drop untagged objects; so do
+            // entities without ZWTraffic's data, below.
             if (rb == null)
             {
                 return null;
@@ -118,10 +119,21 @@ namespace ZWTraffic.LightsWindow
             List<Point3d> point = new List<Point3d>();
             List<short> typpunkt = new List<short>();
             string typ = null;
+            bool ours = false, tagged = false;
 
             // Przetwarzaj dane XData
             foreach (TypedValue tv in rb)
             {
+                // A 1001 name starts the data of its application; only ZWTraffic's is read.
+                if (tv.TypeCode == 1001)
+                {
+                    ours = tv.Value.ToString() == "ZWTraffic";
+                    tagged |= ours;
+                }
+                else if (!ours)
+                {
+                    continue;
+                }
                 // Codes are collected into separate lists in order, so the k-th point and k-th
                 // short stay paired only while addXData writes them in pairs.
                 if (tv.TypeCode == 1010)
@@ -137,6 +149,11 @@ namespace ZWTraffic.LightsWindow
                     // If several 1000 strings occur, the last one wins.
                     typ = tv.Value.ToString();
                 }
+            }
+            // Entities tagged only by other applications are untagged for this one.
+            if (!tagged)
+            {
+                return null;
             }
             XData.typPunktu = typpunkt;
             XData.punkt = point;

@@ -107,25 +107,35 @@ namespace ZwSoft.ZwCAD.DatabaseServices
 	}
 
 	/// <summary>
-	/// Opens objects of the drawing by id; the objects are the drawing's own, so changes stand at once.
+	/// Opens objects of the drawing by id; the objects are the drawing's own, so changes stand at once. The objects it
+	/// opened or added are closed again when it is disposed.
 	/// </summary>
 	public class Transaction : IDisposable
 	{
 		private readonly Database database;
+		private readonly List<DBObject> opened = new List<DBObject>();
 
 		internal Transaction(Database database)
 		{
 			this.database = database;
 		}
 
-		public DBObject GetObject(ObjectId id, OpenMode mode) => database.Open(id);
+		public DBObject GetObject(ObjectId id, OpenMode mode) => Opened(database.Open(id));
 
 		public void AddNewlyCreatedDBObject(DBObject obj, bool add)
 		{
 			if (add)
 			{
 				database.Add(obj);
+				Opened(obj);
 			}
+		}
+
+		private DBObject Opened(DBObject obj)
+		{
+			obj.OpenCount++;
+			opened.Add(obj);
+			return obj;
 		}
 
 		public void Commit()
@@ -134,15 +144,44 @@ namespace ZwSoft.ZwCAD.DatabaseServices
 
 		public void Dispose()
 		{
+			opened.ForEach(obj => obj.OpenCount--);
+			opened.Clear();
 		}
 	}
 
 	public abstract class DBObject
 	{
+		private ResultBuffer xData;
+
 		public ObjectId Id { get; internal set; }
 		public ObjectId ObjectId => Id;
 		public Database Database { get; internal set; }
-		public ResultBuffer XData { get; set; }
+
+		/// <summary>How many transactions that are not yet disposed have the object open.</summary>
+		internal int OpenCount { get; set; }
+
+		/// <summary>An object of the drawing is read and written only while a transaction has it open; its Id always.</summary>
+		internal void CheckOpen()
+		{
+			if (!Id.IsNull && OpenCount == 0)
+			{
+				throw new InvalidOperationException("eNotOpenForRead: the transaction that opened the object has ended");
+			}
+		}
+
+		public ResultBuffer XData
+		{
+			get
+			{
+				CheckOpen();
+				return xData;
+			}
+			set
+			{
+				CheckOpen();
+				xData = value;
+			}
+		}
 
 		public void UpgradeOpen()
 		{
@@ -219,9 +258,12 @@ namespace ZwSoft.ZwCAD.DatabaseServices
 
 		/// <summary>
 		/// Adds the points where the straight segments of two polylines cross, on both segments; other entities give none.
+		/// Both entities must be open.
 		/// </summary>
 		public void IntersectWith(Entity entity, Intersect intersectType, Point3dCollection points, IntPtr thisGraphicSystemMarker, IntPtr otherGraphicSystemMarker)
 		{
+			CheckOpen();
+			entity.CheckOpen();
 			if (!(this is Polyline a) || !(entity is Polyline b))
 			{
 				return;

@@ -53,6 +53,8 @@ namespace ZWTraffic_Lights.Tests
 			Assert.Equal(new Size(690, 360), saved.Size);
 
 			Find<CheckBox>(chart, "CB_czarnobiale").Checked = true;
+			// The saved chart stays shown, and paintable, while the new one is drawn.
+			Assert.Equal(690, picture.Image.Width);
 			Pump(10, () => picture.Image != saved);
 			Assert.NotSame(saved, picture.Image);
 
@@ -62,7 +64,9 @@ namespace ZWTraffic_Lights.Tests
 			Assert.Equal(new Point3d(100, 50, 0), image.Orientation.Origin);
 			Assert.Equal(690, image.Orientation.Xaxis.X);
 			Assert.True(chart.Visible && lights.Visible);
+			Image shown = picture.Image;
 			chart.Close();
+			Assert.Throws<ArgumentException>(() => shown.Width);
 			lights.Close();
 		}
 

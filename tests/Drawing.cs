@@ -53,6 +53,15 @@ namespace ZWTraffic_Lights.Tests
 			}
 		}
 
+		/// <summary>The XData of an entity of the drawing, read in a transaction as the commands read it.</summary>
+		protected XData XDataOf(Entity entity)
+		{
+			using (Transaction tr = Doc.Database.TransactionManager.StartTransaction())
+			{
+				return XDataManager.getXData((Entity)tr.GetObject(entity.Id, OpenMode.ForRead));
+			}
+		}
+
 		/// <summary>
 		/// A route as NewTrace leaves it, drawn through ZWDrawer.Add and tagged by XDataManager: the points with their types
 		/// (0 start, 1 approach, 2 approach end, 3 exit, 4 end).
@@ -82,7 +91,7 @@ namespace ZWTraffic_Lights.Tests
 			var routes = new[] { Route((0, 0, 0), (50, 0, 2), (70, 0, 4)), Route((0, 10, 0), (40, 10, 2), (70, 10, 4)) };
 			return routes.Select(r =>
 			{
-				Trace trace = new Trace { XD = XDataManager.getXData(r) };
+				Trace trace = new Trace { XD = XDataOf(r) };
 				trace.CalculateStreams();
 				return trace;
 			}).ToList();

@@ -1,6 +1,9 @@
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
+using ZwSoft.ZwCAD.DatabaseServices;
+using ZwSoft.ZwCAD.Geometry;
+using ZWLibrary;
 using ZWTraffic.LightsWindow.FixedTime;
 
 namespace ZWTraffic_Lights.Tests
@@ -51,16 +54,22 @@ namespace ZWTraffic_Lights.Tests
 		}
 
 		[Fact]
-		public void CrossingRouteIsRefusedFromAGroup()
+		public void CrossingRouteOrUntaggedObjectIsRefusedFromAGroup()
 		{
-			Type("5,0", "10,-5", "");
+			using (Transaction tr = Doc.Database.TransactionManager.StartTransaction())
+			{
+				ZWDrawer.Add(new Circle { Center = new Point3d(30, 30, 0), Radius = 1 }, tr);
+			}
+			Type("5,0", "10,-5", "31,30", "");
 			SignalGroupConfiguration_dlg dialog = new SignalGroupConfiguration_dlg();
 			dialog.Show();
 
 			var messages = Driving(Find<Button>(dialog, "B_AddGroup").PerformClick);
 
 			Assert.Equal(new[] { "G1:1" }, Rows(dialog));
-			Assert.Contains("koliduje", Assert.Single(messages));
+			Assert.Equal(2, messages.Count);
+			Assert.Contains("koliduje", messages[0]);
+			Assert.Contains("nie jest trasą", messages[1]);
 			dialog.Close();
 		}
 
@@ -73,10 +82,10 @@ namespace ZWTraffic_Lights.Tests
 			Find<Button>(dialog, "B_AddGroup").PerformClick();
 			Select(dialog, 0);
 
-			Find<Button>(dialog, "B_EditStreams").PerformClick();
+			Assert.Empty(Driving(Find<Button>(dialog, "B_EditStreams").PerformClick));
 			Assert.Equal(new[] { "G1:2" }, Rows(dialog));
 
-			Find<Button>(dialog, "B_EditStreams").PerformClick();
+			Assert.Empty(Driving(Find<Button>(dialog, "B_EditStreams").PerformClick));
 			Assert.Equal(new[] { "G1:1" }, Rows(dialog));
 			Assert.Equal(Entities()[2].Id, ((StreamGroup)Groups(dialog).Rows[0].Tag).entities.Single().Id);
 			dialog.Close();

@@ -54,6 +54,12 @@ namespace ZWTraffic_Lights.Tests
 			lights.GroupsGridView[1, 2].Value = "0";
 			Assert.Equal(new object[] { Texts.get("IDS_Lights_Form_InvalidVelocity"), Texts.get("IDS_Lights_Form_InvalidVelocity"), Texts.get("IDS_Lights_Form_InvalidData") }, Column(lights.GroupsGridView, 1).Skip(3).Take(3));
 			Assert.Equal(Texts.get("IDS_Estimate_error"), lights.GroupsGridView[2, 5].Value);
+
+			// With no intergreen to draw, the chart button says so and opens no chart.
+			lights.Show();
+			Assert.NotEmpty(Driving(Find<Button>(lights, Texts.get("IDS_Lights_Form_Chart")).PerformClick));
+			Assert.Empty(Application.OpenForms.OfType<Wykres>());
+			lights.Close();
 		}
 
 		[Fact]

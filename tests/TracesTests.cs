@@ -35,7 +35,7 @@ namespace ZWTraffic_Lights.Tests
 			Assert.Equal(0.5, line.ConstantWidth);
 			Assert.Equal(System.Drawing.Color.FromArgb(201, 52, 227), line.Color.ColorValue);
 			Assert.Equal("ZWTraffic_Sygnalizacja_Trasy", LayerOf(line));
-			Assert.Equal("StopLine", XDataManager.getXData(line).typ);
+			Assert.Equal("StopLine", XDataOf(line).typ);
 		}
 
 		[Fact]
@@ -111,7 +111,7 @@ namespace ZWTraffic_Lights.Tests
 		{
 			Polyline route = Route((0, 0, 0), (30, 0, 1), (50, 0, 2), (50, 20, 3), (50, 30, 4));
 
-			XData data = XDataManager.getXData(route);
+			XData data = XDataOf(route);
 			Trace trace = new Trace(data);
 
 			Assert.Equal("TrafficLine", data.typ);
@@ -119,6 +119,8 @@ namespace ZWTraffic_Lights.Tests
 			Assert.Equal(new Point3d(50, 20, 0), data.punkt[3]);
 			Assert.Equal(50, trace.strDoj);
 			Assert.Equal(30, trace.strEwak);
+			// A route whose last point ends the approach has no exit.
+			Assert.Equal(0, new Trace(XDataOf(Route((0, 40, 0), (20, 40, 2)))).strEwak);
 		}
 	}
 }

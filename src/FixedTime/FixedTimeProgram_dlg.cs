@@ -49,10 +49,12 @@ namespace ZWTraffic.LightsWindow.FixedTime
         internal List<Trace> TracesFromEntities(List<Entity> GE)
         {
             List<Trace> traces = new List<Trace>();
+            // The entities were picked in transactions that have ended, so each is opened again here.
+            using Transaction tr = ZwSoft.ZwCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database.TransactionManager.StartTransaction();
             foreach(Entity entity in  GE)
             {
                 // Each entity must carry route XData, since every one is turned into a Trace.
-                Trace t = new Trace(XDataManager.getXData(entity));
+                Trace t = new Trace(XDataManager.getXData(tr.GetObject(entity.Id, OpenMode.ForRead) as Entity));
                 traces.Add(t);
             }
             return traces;

@@ -90,19 +90,19 @@ namespace ZWTraffic.LightsWindow.FixedTime
 
                 PromptKeywordOptions promptKeywordOptions = new PromptKeywordOptions("\nWybierz sposób edycji");
 
-                promptKeywordOptions.Keywords.Add("Dodaj strumienie");
-                promptKeywordOptions.Keywords.Add("Usuń strumienie");
+                promptKeywordOptions.Keywords.Add("Dodaj");
+                promptKeywordOptions.Keywords.Add("Usuń");
                 promptKeywordOptions.AllowNone = true;
 
                 PromptResult keywords = ZwApp.DocumentManager.MdiActiveDocument.Editor.GetKeywords(promptKeywordOptions);
 
                 switch (keywords.StringResult)
                 {
-                    case "Dodaj strumienie":
+                    case "Dodaj":
                         selection = TracePicker.New(sg.entities);
                         break;
 
-                    case "Usuń strumienie":
+                    case "Usuń":
                         foreach (Entity removed in TracePicker.New())
                             selection.RemoveAll(entity => entity.Id == removed.Id);
                         break;

@@ -41,11 +41,15 @@ namespace ZWTraffic.LightsWindow.FixedTime
 						Point3dCollection intersection = new Point3dCollection();
 
 						// Points from every chosen trace collect in one list, so a crossing with
-						// any of them refuses the new trace.
+						// any of them refuses the new trace. Their own transactions have ended, so
+						// each is opened again in this one.
 						foreach (Entity trace_temp in chosenTraces)
-							entity.IntersectWith(trace_temp, Intersect.ExtendNone, intersection, System.IntPtr.Zero, System.IntPtr.Zero);
+							entity.IntersectWith(AcTr.GetObject(trace_temp.Id, OpenMode.ForRead) as Entity, Intersect.ExtendNone, intersection, System.IntPtr.Zero, System.IntPtr.Zero);
 
-						if (intersection.Count > 0)
+						// Only a route tagged by this plug-in can be turned into a trace of the group.
+						if (XDataManager.getXData(entity) == null)
+							MessageBox.Show("\nWskazany obiekt nie jest trasą. Nie dodano go do grupy.");
+						else if (intersection.Count > 0)
 							MessageBox.Show("\nWskazana trasa koliduje z inną w tej samej grupie. Nie dodano trasy do grupy.");
 						else
 							chosenTraces.Add(entity);

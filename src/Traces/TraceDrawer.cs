@@ -34,6 +34,7 @@ namespace ZWTraffic.LightsWindow.Traces
             {
                 TracesSettings_dlg newsettings = new TracesSettings_dlg(texts);
                 newsettings.ShowDialog();
+                newsettings.Dispose();
             }
             if (resstart.Status != PromptStatus.OK) return;
 
@@ -104,8 +105,9 @@ namespace ZWTraffic.LightsWindow.Traces
                 y.Add(hatch.Id);
                 Tools.PutEntitiesOnLayer(x, y);
                 // The loop is appended after the hatch is in the database, so the circle it bounds
-                // must already be added.
+                // must already be added; the fill is evaluated from that loop.
                 hatch.AppendLoop(HatchLoopTypes.Outermost, new ObjectIdCollection() { circle.ObjectId });
+                hatch.EvaluateHatch(true);
             }
             else if (typ == "Kolizja_ewak")
             {
@@ -128,13 +130,13 @@ namespace ZWTraffic.LightsWindow.Traces
                 hatch.SetHatchPattern(HatchPatternType.PreDefined, "SOLID");
                 hatch.Associative = true;
                 hatch.Color = TracesSettings.TrafficLineColor;
-                hatch.EvaluateHatch(true);
                 ZWDrawer.Add(hatch, tr);
                 x = "ZWTraffic_Sygnalizacja_Trasy";
                 y = new ObjectIdCollection();
                 y.Add(hatch.Id);
                 Tools.PutEntitiesOnLayer(x, y);
                 hatch.AppendLoop(HatchLoopTypes.Outermost, new ObjectIdCollection() { bigcircle.ObjectId });
+                hatch.EvaluateHatch(true);
                
                 // Outer ring with no colour set, unlike the other symbol parts.
                 bigcircle = new Circle();

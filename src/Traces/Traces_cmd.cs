@@ -76,6 +76,7 @@ namespace ZWTraffic.LightsWindow.Traces
             {
                 TracesSettings_dlg dlg = new TracesSettings_dlg(texts);
                 dlg.ShowDialog();
+                dlg.Dispose();
 
                 // After the settings dialog closes the command starts again from the first prompt,
                 // so new settings apply to the whole route.
@@ -222,13 +223,13 @@ namespace ZWTraffic.LightsWindow.Traces
                 PromptEntityResult sel = mdiActiveDocument.Editor.GetEntity(pEntOpts);
 
                 ZwSoft.ZwCAD.DatabaseServices.Entity trasa;
+                XData xdane;
 
                 using (Transaction tr = mdiActiveDocument.Database.TransactionManager.StartTransaction())
                 {
                     trasa = tr.GetObject(sel.ObjectId, OpenMode.ForWrite) as Entity;
+                    xdane = XDataManager.getXData(trasa);
                 }
-
-                XData xdane = XDataManager.getXData(trasa);
 
                 double dlugoscPodjazdu = 0;
                 double dlugoscWyjazdu = 0;
@@ -243,7 +244,7 @@ namespace ZWTraffic.LightsWindow.Traces
                     if (xdane.typPunktu[i] == 0 || xdane.typPunktu[i] == 1)
                     {
                         // z podjazdu na podjazd lub z podjazdu na toper
-                        if (xdane.typPunktu[i + 1] == 1 || xdane.typPunktu[i + 1] == 2)
+                        if (i + 1 < xdane.punkt.Count && (xdane.typPunktu[i + 1] == 1 || xdane.typPunktu[i + 1] == 2))
                         {
                             // dodaj zasięg
                             dlugoscPodjazdu = dlugoscPodjazdu + xdane.punkt[i].DistanceTo(xdane.punkt[i + 1]);
@@ -253,7 +254,7 @@ namespace ZWTraffic.LightsWindow.Traces
                     if (xdane.typPunktu[i] == 2 || xdane.typPunktu[i] == 3)
                     {
                         // z wyjazdy na wyjazd lub z wyjazdu na finisz
-                        if (xdane.typPunktu[i + 1] == 3 || xdane.typPunktu[i + 1] == 4)
+                        if (i + 1 < xdane.punkt.Count && (xdane.typPunktu[i + 1] == 3 || xdane.typPunktu[i + 1] == 4))
                         {
                             // dodaj zasięg
                             dlugoscWyjazdu = dlugoscWyjazdu + xdane.punkt[i].DistanceTo(xdane.punkt[i + 1]);

@@ -17,6 +17,8 @@ namespace ZWTraffic.LightsWindow.Utilities
         public static List<(Point3d, string)> Get(Library.ITextProvider texts)
         {
             Document doc = Application.DocumentManager.MdiActiveDocument;
+            // The selected entities are read until the method returns, so they stay open in this transaction until then.
+            using Transaction tr2 = doc.Database.TransactionManager.StartTransaction();
             List<Entity> poly = new List<Entity>(); // przygotowuję listę na polyliny
             PromptSelectionOptions options = new PromptSelectionOptions(); // inicjalizacja opisu w selection:
             options.MessageForAdding = "\n" + texts.get("IDS_Lights_Intersections"); // przypisanie opisu
@@ -30,11 +32,7 @@ namespace ZWTraffic.LightsWindow.Utilities
                     foreach (SelectedObject selectedObject in selectionResult.Value) // jedziemy po każdej polylinie
                     {
                         Entity entity;
-                        using (Transaction tr2 = doc.Database.TransactionManager.StartTransaction())
-                        {
-                            // The entity object is kept and used after this transaction ends.
-                            entity = tr2.GetObject(selectedObject.ObjectId, OpenMode.ForWrite) as Entity; // konwersja object ID na Entity
-                        }
+                        entity = tr2.GetObject(selectedObject.ObjectId, OpenMode.ForWrite) as Entity; // konwersja object ID na Entity
 
                         XData xData;
                         // An entity whose XData cannot be read is treated as untagged and skipped.
@@ -94,7 +92,8 @@ namespace ZWTraffic.LightsWindow.Utilities
                     Polyline polylineS = null;                                                          // przygotowuję polyliny
                     Polyline polylineC = null;                                                          // przygotowuję polyliny
                     List<Point2d> ingoringpoints = new List<Point2d>();                                 //przygotowuję listę punktów  ignorowanych
-                    // Non-polyline entities leave one or both variables null.
+                    // Non-polyline entities leave one or both variables null; a null one has no
+                    // vertices to check below.
                     try
                     {
                         polylineS = (Polyline)poly1;                                                    // konwersja entity na polyline
@@ -138,7 +137,7 @@ namespace ZWTraffic.LightsWindow.Utilities
                         // vertices.
                         bool vertexpoint = true;    // false to nie wierzchoek/ true to wierzchołek właściwego punktu
 
-                        for (int i = 0; i < polylineS.NumberOfVertices; i++)
+                        for (int i = 0; polylineS != null && i < polylineS.NumberOfVertices; i++)
                         {
                             // Exact equality, so a point only near a vertex still counts.
                             if (polylineS.GetPoint3dAt(i) == p)
@@ -148,7 +147,7 @@ namespace ZWTraffic.LightsWindow.Utilities
                         }
 
 
-                        for (int i = 0; i < polylineC.NumberOfVertices; i++)
+                        for (int i = 0; polylineC != null && i < polylineC.NumberOfVertices; i++)
                         {
                             if (polylineC.GetPoint3dAt(i) == p)
                             {
