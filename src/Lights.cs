@@ -46,7 +46,6 @@ namespace ZWTraffic.LightsWindow
 			base.Shown += (object s, EventArgs e) =>
 				{
 					base.Icon = Resources.Logo;
-					return;
 				};
 
 			this.Text = texts.get("IDS_Lights_Form_Name");
@@ -116,12 +115,10 @@ namespace ZWTraffic.LightsWindow
 			Button button1 = new Button();
 			button1.Text = texts.get("IDS_Lights_Form_Chart");
 			button1.Width = 125;
-			List<Signal> listSignals = Lights.GetListSignals(this.SignalsGridView, texts);
-			List<int> listIntergreens = Lights.GetListIntergreens(this.GroupsGridView, texts);
 			button1.Click += delegate (object s, EventArgs e)
 			{
-				// Both lists are read again on every click, so edits made after the dialog opened
-				// are used.
+				// Both lists are read on every click, so edits made after the dialog opened are
+				// used.
 				List<Signal> listSignals1 = Lights.GetListSignals(this.SignalsGridView, texts);
 				List<int> listIntergreens1 = Lights.GetListIntergreens(this.GroupsGridView, texts);
 				// Chart options in order: green signal, green period, intergreen time,

@@ -61,7 +61,7 @@ namespace ZWTraffic.LightsWindow
 		{
 			// Intergreen equals yellow plus clearance time minus approach time, floored at zero;
 			// e.g. 3 + 8 - 5 = 6, while 3 + 2 - 9 gives 0.
-			int result = ((System.Convert.ToInt32(zol0 + te) - td));
+			int result = zol0 + te - td;
 
 			if (result < 0)
 			{

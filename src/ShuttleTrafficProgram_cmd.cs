@@ -48,9 +48,6 @@ namespace ZWTraffic.LightsWindow
 			}
 
 			Document doc = ZwSoft.ZwCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
-			// The instance is discarded; only its constructor's effect is wanted, before the
-			// static getXData is called.
-			new XDataManager();
 			Trace tmp_trace;
 			List<Trace> traces = new List<Trace>();
 

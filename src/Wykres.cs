@@ -29,8 +29,6 @@ namespace ZWTraffic.LightsWindow
 
 		private ITextProvider texts;
 
-		private string? path;
-
 		private IContainer components;
 
 		private PictureBox pictureBox1;
@@ -66,20 +64,14 @@ namespace ZWTraffic.LightsWindow
 			base.Shown += (object s, EventArgs e) =>
 			{
 				base.Icon = Resources.Logo;
-				return;
 			};
 
-			string loc = "";
-			loc = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "LightsChart.png");
+			string loc = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "LightsChart.png");
 			// Image.FromFile keeps the file locked until the image is disposed, so while this form
 			// is open a new save of the chart from Lights can fail; closing the form releases it.
 			pictureBox1.Image = System.Drawing.Image.FromFile(loc);
 
-			List<Signal> ls = new List<Signal>();
-
-			ls = LS;
-
-			this._LS = ls;
+			this._LS = LS;
 			this.ListIntergreens = ListIntergreens;
 			this.Evacs = Evacs;
 			this.Text = texts.get("IDS_Lights_Form_Name");

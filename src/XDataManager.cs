@@ -103,7 +103,6 @@ namespace ZWTraffic.LightsWindow
         {
             // Only the ResultBuffer on the passed entity is read; the transaction-free access
             // relies on the entity being readable as passed.
-            Document doc = ZwSoft.ZwCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
 
             // Pobierz dane XData z elementu
             ResultBuffer rb = ent.XData;

@@ -22,7 +22,6 @@ namespace ZWTraffic.LightsWindow.FixedTime
 			// keyword or cancelling ends it.
 			while (true)
 			{
-				Trace trace = new Trace();
 				PromptEntityOptions PTO = new PromptEntityOptions("\nWskaż trasę lub ");
 				PTO.Keywords.Add("Dalej");
 				PromptEntityResult PER = cadDoc.Editor.GetEntity(PTO);

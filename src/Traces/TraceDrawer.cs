@@ -73,7 +73,6 @@ namespace ZWTraffic.LightsWindow.Traces
         internal static void InsertSymbol(string typ,Point3d point,Transaction tr)
         {
             Document doc = Application.DocumentManager.MdiActiveDocument;
-            Editor editor= doc.Editor;
             Database database = doc.Database;
             
             BlockTable blockTable = (BlockTable)tr.GetObject(database.BlockTableId, OpenMode.ForRead);

@@ -126,8 +126,6 @@ namespace ZWTraffic.LightsWindow.Traces
                     pPtOpts.BasePoint = pointResult.Value;
                     if (pointResult.Status != PromptStatus.OK) { anotherPoint = false; break; }
 
-                    if (anotherPoint == false) { break; }
-
                     trasaDoXData.Add(pointResult.Value);
                     typDoXData.Add(1);
                     fragment = new Point2d(pointResult.Value.X, pointResult.Value.Y);
@@ -149,7 +147,6 @@ namespace ZWTraffic.LightsWindow.Traces
                     pointResult = mdiActiveDocument.Editor.GetPoint(pPtOpts);
                     pPtOpts.BasePoint = pointResult.Value;
                     if (pointResult.Status != PromptStatus.OK) { anotherPoint = false; break; }
-                    if (anotherPoint == false) { break; }
 
                     trasaDoXData.Add(pointResult.Value);
                     typDoXData.Add(3);
@@ -222,7 +219,7 @@ namespace ZWTraffic.LightsWindow.Traces
                 //wybrane obiekty i transakcja
                 PromptEntityResult sel = mdiActiveDocument.Editor.GetEntity(pEntOpts);
 
-                ZwSoft.ZwCAD.DatabaseServices.Entity trasa;
+                Entity trasa;
                 XData xdane;
 
                 using (Transaction tr = mdiActiveDocument.Database.TransactionManager.StartTransaction())
@@ -306,7 +303,7 @@ namespace ZWTraffic.LightsWindow.Traces
                     {
                         TraceDrawer.InsertSymbol(p.oznaczenie, p.pkt, tr);
                         // No leading newline, so these messages run together on one command line.
-                        mdiActiveDocument.Editor.WriteMessage((string)(p.oznaczenie + " " + p.pkt));
+                        mdiActiveDocument.Editor.WriteMessage(p.oznaczenie + " " + p.pkt);
                     }
                     tr.Commit();
                 }
@@ -321,8 +318,6 @@ namespace ZWTraffic.LightsWindow.Traces
         [CommandMethod("NewStopLine")]
         public void StopLine()
         {
-            var me = new Traces_cmd();
-            // Init is run on this instance, not on the newly created one.
             if (Init() != ErrorStatus.OK)
             {
                 MessageBox.Show(texts.get("IDS_LicenseExpired"), "ZWCAD", MessageBoxButtons.OK, MessageBoxIcon.Warning);

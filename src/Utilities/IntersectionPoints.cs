@@ -91,7 +91,6 @@ namespace ZWTraffic.LightsWindow.Utilities
                     XData xData = XDataManager.getXData(poly2);                                         //robi ekstend data (żeby sparwdzić rodzaj)
                     Polyline polylineS = null;                                                          // przygotowuję polyliny
                     Polyline polylineC = null;                                                          // przygotowuję polyliny
-                    List<Point2d> ingoringpoints = new List<Point2d>();                                 //przygotowuję listę punktów  ignorowanych
                     // Non-polyline entities leave one or both variables null; a null one has no
                     // vertices to check below.
                     try
