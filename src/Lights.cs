@@ -78,25 +78,25 @@ namespace ZWTraffic.LightsWindow
 			}
 			this.GroupsGridView.CellValueChanged += new DataGridViewCellEventHandler(this.DataGridView_CellValueChanged);
 			this.SignalsGridView.CellValueChanged += new DataGridViewCellEventHandler(this.DataGridView_CellValueChanged);
-			foreach (DataGridViewRow dataGridViewRow in this.SignalsGridView.Rows)
+			foreach (DataGridViewRow row in this.SignalsGridView.Rows)
 			{
 				// Each row gets half of an equal share of the grid height, using integer division
 				// before halving.
-				dataGridViewRow.Height = this.SignalsGridView.Height / this.SignalsGridView.Rows.Count / 2;
+				row.Height = this.SignalsGridView.Height / this.SignalsGridView.Rows.Count / 2;
 			}
-			foreach (DataGridViewRow dataGridViewRow1 in this.GroupsGridView.Rows)
+			foreach (DataGridViewRow row in this.GroupsGridView.Rows)
 			{
 				// Each row gets 1.25 times an equal share, so together the rows are taller than
 				// the grid; e.g. 200 px over 8 rows gives 25 * 1.25 = 31 px.
-				dataGridViewRow1.Height = (int)(this.GroupsGridView.Height / this.GroupsGridView.Rows.Count * 1.25);
+				row.Height = (int)(this.GroupsGridView.Height / this.GroupsGridView.Rows.Count * 1.25);
 			}
 			foreach (DataGridViewColumn column in this.SignalsGridView.Columns)
 			{
 				column.SortMode = DataGridViewColumnSortMode.NotSortable;
 			}
-			foreach (DataGridViewColumn dataGridViewColumn in this.GroupsGridView.Columns)
+			foreach (DataGridViewColumn column in this.GroupsGridView.Columns)
 			{
-				dataGridViewColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
+				column.SortMode = DataGridViewColumnSortMode.NotSortable;
 			}
 			this.SignalsGridView.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
 			this.SignalsGridView.ColumnHeadersDefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
@@ -104,23 +104,23 @@ namespace ZWTraffic.LightsWindow
 			this.GroupsGridView.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
 			this.GroupsGridView.ColumnHeadersDefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
 			this.GroupsGridView.RowHeadersVisible = false;
-			Button button = new Button();
-			button.Text = texts.get("IDS_Lights_Form_Close");
-			button.Width = 125;
-			button.Click += delegate (object s, EventArgs e)
+			Button closeButton = new Button();
+			closeButton.Text = texts.get("IDS_Lights_Form_Close");
+			closeButton.Width = 125;
+			closeButton.Click += delegate (object s, EventArgs e)
 			{
 				base.Close();
 			};
-			base.CancelButton = button;
-			Button button1 = new Button();
-			button1.Text = texts.get("IDS_Lights_Form_Chart");
-			button1.Width = 125;
-			button1.Click += delegate (object s, EventArgs e)
+			base.CancelButton = closeButton;
+			Button chartButton = new Button();
+			chartButton.Text = texts.get("IDS_Lights_Form_Chart");
+			chartButton.Width = 125;
+			chartButton.Click += delegate (object s, EventArgs e)
 			{
 				// Both lists are read on every click, so edits made after the dialog opened are
 				// used.
-				List<Signal> listSignals1 = Lights.GetListSignals(this.SignalsGridView, texts);
-				List<int> listIntergreens1 = Lights.GetListIntergreens(this.GroupsGridView, texts);
+				List<Signal> signals = Lights.GetListSignals(this.SignalsGridView, texts);
+				List<int> intergreens = Lights.GetListIntergreens(this.GroupsGridView, texts);
 				// Chart options in order: green signal, green period, intergreen time,
 				// black-and-white. These are the same order and defaults as the checkboxes in
 				// Wykres.
@@ -137,9 +137,9 @@ namespace ZWTraffic.LightsWindow
 					// Signal row i belongs to group column i + 1. Row 5 is checked against the yellow
 					// time plus row 4. This only warns; the chart is still drawn. A row 5 or 4 that
 					// holds a message text instead of a number stops the chart with the error.
-					for (int i = 0; i < listSignals1.Count; i++)
+					for (int i = 0; i < signals.Count; i++)
 					{
-						Signal item = listSignals1[i];
+						Signal item = signals[i];
 						if (Convert.ToInt32(this.GroupsGridView[i + 1, 5].Value) > item.signalYellow + Convert.ToInt32(this.GroupsGridView[i + 1, 4].Value))
 						{
 							MessageBox.Show(texts.get("IDS_Lights_Form_IntergreenWarning"));
@@ -147,7 +147,7 @@ namespace ZWTraffic.LightsWindow
 					}
 					// Only group columns 1 and 2 feed the row-4 pair passed to the chart.
 					evacs = (Convert.ToInt32(this.GroupsGridView[1, 4].Value), Convert.ToInt32(this.GroupsGridView[2, 4].Value));
-					using Bitmap bitmap = GraphDrawer.rysujWykres(listSignals1, flags, listIntergreens1, evacs, texts);
+					using Bitmap bitmap = GraphDrawer.rysujWykres(signals, flags, intergreens, evacs, texts);
 					try
 					{
 						// Wykres loads the chart from this file, not from the bitmap. A failed
@@ -166,34 +166,34 @@ namespace ZWTraffic.LightsWindow
 					return;
 				}
 				// Opened only on the chart just drawn and saved; its constructor reads LightsChart.png.
-				Wykres wykres = new Wykres(listSignals1, this, listIntergreens1, evacs, texts);
+				Wykres wykres = new Wykres(signals, this, intergreens, evacs, texts);
 				wykres.Show();
 			};
-			Button button2 = new Button();
-			button2.Text = texts.get("IDS_Lights_Form_Program");
-			button2.Width = 125;
-			button2.Click += delegate (object s, EventArgs e)
+			Button programButton = new Button();
+			programButton.Text = texts.get("IDS_Lights_Form_Program");
+			programButton.Width = 125;
+			programButton.Click += delegate (object s, EventArgs e)
 			{
 				// Rebuilds the programme from the current group data.
 				FormCreator.FillGridSignals(this.SignalsGridView, this.GroupsGridView);
 			};
-			TableLayoutPanel tableLayoutPanel1 = new TableLayoutPanel()
+			TableLayoutPanel buttonsPanel = new TableLayoutPanel()
 			{
 				Dock = DockStyle.Fill,
 				ColumnCount = 4,
 				RowCount = 1
 			};
-			tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 25f));
-			tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 25f));
-			tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 25f));
-			tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 25f));
+			buttonsPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 25f));
+			buttonsPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 25f));
+			buttonsPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 25f));
+			buttonsPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 25f));
 			// Column 0 stays empty so the three buttons sit to the right.
-			tableLayoutPanel1.Controls.Add(button2, 1, 0);
-			tableLayoutPanel1.Controls.Add(button, 2, 0);
-			tableLayoutPanel1.Controls.Add(button1, 3, 0);
+			buttonsPanel.Controls.Add(programButton, 1, 0);
+			buttonsPanel.Controls.Add(closeButton, 2, 0);
+			buttonsPanel.Controls.Add(chartButton, 3, 0);
 			tableLayoutPanel.Controls.Add(this.GroupsGridView, 0, 0);
 			tableLayoutPanel.Controls.Add(this.SignalsGridView, 0, 1);
-			tableLayoutPanel.Controls.Add(tableLayoutPanel1, 0, 2);
+			tableLayoutPanel.Controls.Add(buttonsPanel, 0, 2);
 			base.Controls.Add(tableLayoutPanel);
 
 		}

@@ -38,15 +38,15 @@ namespace ZWTraffic.LightsWindow
 		/// Oblicza czas międzyzielony w sekundach.
 		/// </summary>
 		/// <param name="Ewak">Komórka tabeli zawierająca czas wejściowy.</param>
-		/// <param name="SingalYellow">Czas sygnalizacji żółtej wejściowej.</param>
+		/// <param name="SignalYellow">Czas sygnalizacji żółtej wejściowej.</param>
 		/// <returns>Czas międzyzielony w sekundach.</returns>
-		public static int CzasMiedzyzielony(DataGridViewCell Ewak, int SingalYellow, int doj)
+		public static int CzasMiedzyzielony(DataGridViewCell Ewak, int SignalYellow, int doj)
 		{
 			try
 			{
 				// A cell holding the invalid-speed message or any non-numeric value throws here
 				// and the method returns 0.
-				return (System.Convert.ToInt32(Ewak.Value) + SingalYellow);
+				return (System.Convert.ToInt32(Ewak.Value) + SignalYellow);
 			}
 			catch
 			{

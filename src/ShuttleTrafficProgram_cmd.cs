@@ -48,7 +48,7 @@ namespace ZWTraffic.LightsWindow
 			}
 
 			Document doc = ZwSoft.ZwCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
-			Trace tmp_trace;
+			Trace trace;
 			List<Trace> traces = new List<Trace>();
 
 			int i = 0;
@@ -57,7 +57,7 @@ namespace ZWTraffic.LightsWindow
 			// traces are needed.
 			while (i < 2)
 			{
-				tmp_trace = new Trace();
+				trace = new Trace();
 				PromptEntityOptions opt = new PromptEntityOptions("\n" + this.texts.get("IDS_Lights_PickTraceNr") + (i + 1) + ": ");
 				PromptEntityResult selectionResult = doc.Editor.GetEntity(opt);
 
@@ -70,17 +70,17 @@ namespace ZWTraffic.LightsWindow
 
 				try
 				{
-					Entity EntityData;
+					Entity entity;
 
-					using (Transaction Tr = doc.Database.TransactionManager.StartTransaction())
+					using (Transaction tr = doc.Database.TransactionManager.StartTransaction())
 					{
 						// The entity is read only while the transaction has it open.
-						EntityData = Tr.GetObject(selectionResult.ObjectId, OpenMode.ForRead) as Entity;
-						tmp_trace.XD = XDataManager.getXData(EntityData);
+						entity = tr.GetObject(selectionResult.ObjectId, OpenMode.ForRead) as Entity;
+						trace.XD = XDataManager.getXData(entity);
 					}
 					
-					tmp_trace.CalculateStreams();
-					traces.Add(tmp_trace);
+					trace.CalculateStreams();
+					traces.Add(trace);
 					i++;
 				}
 				catch

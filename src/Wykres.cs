@@ -21,7 +21,7 @@ namespace ZWTraffic.LightsWindow
 	/// </summary>
 	public class Wykres : Form
 	{
-		private List<Signal> _LS;
+		private List<Signal> ListSignals;
 
 		private List<int> ListIntergreens;
 
@@ -49,7 +49,7 @@ namespace ZWTraffic.LightsWindow
 
 		private CheckBox CB_czarnobiale;
 
-		public Wykres(List<Signal> LS, Lights L, List<int> ListIntergreens, (int, int) Evacs, ITextProvider texts)
+		public Wykres(List<Signal> ListSignals, Lights lights, List<int> ListIntergreens, (int, int) Evacs, ITextProvider texts)
 		{
 
 			InitializeComponent();
@@ -71,7 +71,7 @@ namespace ZWTraffic.LightsWindow
 			// is open a new save of the chart from Lights can fail; closing the form releases it.
 			pictureBox1.Image = System.Drawing.Image.FromFile(loc);
 
-			this._LS = LS;
+			this.ListSignals = ListSignals;
 			this.ListIntergreens = ListIntergreens;
 			this.Evacs = Evacs;
 			this.Text = texts.get("IDS_Lights_Form_Name");
@@ -84,7 +84,7 @@ namespace ZWTraffic.LightsWindow
 			{
 				// Insert and open both use the saved file, so they show the chart as first drawn
 				// rather than the checkbox redraws.
-				Library.GraphInserter.InsertImage(loc, this, L);
+				Library.GraphInserter.InsertImage(loc, this, lights);
 			};
 			buttonDraw.Text = texts.get("IDS_Lights_Form_DrawCAD");
 			this.buttonOpen.Click += delegate (object s, EventArgs e)
@@ -105,11 +105,11 @@ namespace ZWTraffic.LightsWindow
 			CB_czarnobiale.Checked = false;
 		}
 
-		private static void otworzwEksplo(string PB, ITextProvider texts)
+		private static void otworzwEksplo(string png, ITextProvider texts)
 		{
 			try
 			{
-				Process.Start(PB);
+				Process.Start(png);
 			}
 			catch
 			{
@@ -131,7 +131,7 @@ namespace ZWTraffic.LightsWindow
 						CB_czarnobiale.Checked
 					};
 
-			return GraphDrawer.rysujWykres(_LS, flags, ListIntergreens, Evacs, texts);
+			return GraphDrawer.rysujWykres(ListSignals, flags, ListIntergreens, Evacs, texts);
 		}
 
 		private async void CB_CheckedChanged(object sender, EventArgs e)

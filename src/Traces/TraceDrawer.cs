@@ -89,20 +89,19 @@ namespace ZWTraffic.LightsWindow.Traces
                 circle.Radius = TracesSettings.SymbolsSize *0.5;
                 circle.Color = TracesSettings.TrafficLineColor;
                 ZWDrawer.Add(circle, tr);
-                string x = "ZWTraffic_Sygnalizacja_Trasy";
-                ObjectIdCollection y = new ObjectIdCollection();
-                y.Add(circle.Id);
-                Tools.PutEntitiesOnLayer(x, y);
+                string layerName = "ZWTraffic_Sygnalizacja_Trasy";
+                ObjectIdCollection ids = new ObjectIdCollection();
+                ids.Add(circle.Id);
+                Tools.PutEntitiesOnLayer(layerName, ids);
 
                 Hatch hatch = new Hatch();
                 hatch.SetHatchPattern(HatchPatternType.PreDefined, "SOLID");
                 hatch.Associative = true;
                 hatch.Color = TracesSettings.TrafficLineColor;
                 ZWDrawer.Add(hatch, tr);
-                x = "ZWTraffic_Sygnalizacja_Trasy";
-                y = new ObjectIdCollection();
-                y.Add(hatch.Id);
-                Tools.PutEntitiesOnLayer(x, y);
+                ids = new ObjectIdCollection();
+                ids.Add(hatch.Id);
+                Tools.PutEntitiesOnLayer(layerName, ids);
                 // The loop is appended after the hatch is in the database, so the circle it bounds
                 // must already be added; the fill is evaluated from that loop.
                 hatch.AppendLoop(HatchLoopTypes.Outermost, new ObjectIdCollection() { circle.ObjectId });
@@ -119,10 +118,10 @@ namespace ZWTraffic.LightsWindow.Traces
                 bigcircle.Radius = TracesSettings.SymbolsSize *0.5-TracesSettings.SymbolsSize*0.2;
                 bigcircle.Color = TracesSettings.TrafficLineColor;
                 ZWDrawer.Add(bigcircle, tr);
-                string x = "ZWTraffic_Sygnalizacja_Trasy";
-                ObjectIdCollection y = new ObjectIdCollection();
-                y.Add(bigcircle.Id);
-                Tools.PutEntitiesOnLayer(x, y);
+                string layerName = "ZWTraffic_Sygnalizacja_Trasy";
+                ObjectIdCollection ids = new ObjectIdCollection();
+                ids.Add(bigcircle.Id);
+                Tools.PutEntitiesOnLayer(layerName, ids);
 
 
                 Hatch hatch = new Hatch();
@@ -130,10 +129,9 @@ namespace ZWTraffic.LightsWindow.Traces
                 hatch.Associative = true;
                 hatch.Color = TracesSettings.TrafficLineColor;
                 ZWDrawer.Add(hatch, tr);
-                x = "ZWTraffic_Sygnalizacja_Trasy";
-                y = new ObjectIdCollection();
-                y.Add(hatch.Id);
-                Tools.PutEntitiesOnLayer(x, y);
+                ids = new ObjectIdCollection();
+                ids.Add(hatch.Id);
+                Tools.PutEntitiesOnLayer(layerName, ids);
                 hatch.AppendLoop(HatchLoopTypes.Outermost, new ObjectIdCollection() { bigcircle.ObjectId });
                 hatch.EvaluateHatch(true);
                
@@ -142,10 +140,9 @@ namespace ZWTraffic.LightsWindow.Traces
                 bigcircle.Center = point;
                 bigcircle.Radius = TracesSettings.SymbolsSize*0.5;
                 ZWDrawer.Add(bigcircle, tr);
-                x = "ZWTraffic_Sygnalizacja_Trasy";
-                y = new ObjectIdCollection();
-                y.Add(bigcircle.Id);
-                Tools.PutEntitiesOnLayer(x, y);
+                ids = new ObjectIdCollection();
+                ids.Add(bigcircle.Id);
+                Tools.PutEntitiesOnLayer(layerName, ids);
 
             }
 
@@ -154,31 +151,31 @@ namespace ZWTraffic.LightsWindow.Traces
                 // One polyline traces three strokes through the point, each returning to the
                 // centre: horizontal, vertical, then both diagonals, with half-length SymbolsSize
                 // (2 by default).
-                Polyline lineCollition = new Polyline();
-                Point2d X = point.As2D();
+                Polyline lineCollision = new Polyline();
+                Point2d centre = point.As2D();
                 double Leng = TracesSettings.SymbolsSize;
                 double W = TracesSettings.LineWidth;
-                lineCollition.AddVertexAt(0, X, 0, W, W);
-                lineCollition.AddVertexAt(1, new Point2d(X.X - Leng, X.Y), 0, W, W);
-                lineCollition.AddVertexAt(2, new Point2d(X.X + Leng, X.Y), 0, W, W);
-                lineCollition.AddVertexAt(3, X, 0, W, W);
-                lineCollition.AddVertexAt(4, new Point2d(X.X , X.Y -Leng), 0, W, W);
-                lineCollition.AddVertexAt(5, new Point2d(X.X , X.Y +Leng), 0, W, W);
-                lineCollition.AddVertexAt(6, X, 0, W, W);   
-                lineCollition.AddVertexAt(7, new Point2d(X.X - Leng, X.Y + Leng), 0, W, W);
-                lineCollition.AddVertexAt(8, new Point2d(X.X + Leng, X.Y - Leng), 0, W, W);
-                lineCollition.AddVertexAt(9, X, 0, W, W);
-                lineCollition.AddVertexAt(10, new Point2d(X.X + Leng, X.Y + Leng), 0, W, W);
-                lineCollition.AddVertexAt(11, new Point2d(X.X - Leng, X.Y -Leng), 0, W, W);
+                lineCollision.AddVertexAt(0, centre, 0, W, W);
+                lineCollision.AddVertexAt(1, new Point2d(centre.X - Leng, centre.Y), 0, W, W);
+                lineCollision.AddVertexAt(2, new Point2d(centre.X + Leng, centre.Y), 0, W, W);
+                lineCollision.AddVertexAt(3, centre, 0, W, W);
+                lineCollision.AddVertexAt(4, new Point2d(centre.X , centre.Y -Leng), 0, W, W);
+                lineCollision.AddVertexAt(5, new Point2d(centre.X , centre.Y +Leng), 0, W, W);
+                lineCollision.AddVertexAt(6, centre, 0, W, W);   
+                lineCollision.AddVertexAt(7, new Point2d(centre.X - Leng, centre.Y + Leng), 0, W, W);
+                lineCollision.AddVertexAt(8, new Point2d(centre.X + Leng, centre.Y - Leng), 0, W, W);
+                lineCollision.AddVertexAt(9, centre, 0, W, W);
+                lineCollision.AddVertexAt(10, new Point2d(centre.X + Leng, centre.Y + Leng), 0, W, W);
+                lineCollision.AddVertexAt(11, new Point2d(centre.X - Leng, centre.Y -Leng), 0, W, W);
 
                 // Overrides the per-vertex widths; with LineWidth 1 the drawn width is 0.1.
-                lineCollition.ConstantWidth= 0.1*W;
-                lineCollition.Color = TracesSettings.TrafficLineColor;
-                ZWDrawer.Add(lineCollition, tr);
-                string x = "ZWTraffic_Sygnalizacja_Trasy";
-                ObjectIdCollection y = new ObjectIdCollection();
-                y.Add(lineCollition.Id);
-                Tools.PutEntitiesOnLayer(x, y);
+                lineCollision.ConstantWidth= 0.1*W;
+                lineCollision.Color = TracesSettings.TrafficLineColor;
+                ZWDrawer.Add(lineCollision, tr);
+                string layerName = "ZWTraffic_Sygnalizacja_Trasy";
+                ObjectIdCollection ids = new ObjectIdCollection();
+                ids.Add(lineCollision.Id);
+                Tools.PutEntitiesOnLayer(layerName, ids);
 
 
             }

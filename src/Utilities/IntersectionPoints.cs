@@ -18,7 +18,7 @@ namespace ZWTraffic.LightsWindow.Utilities
         {
             Document doc = Application.DocumentManager.MdiActiveDocument;
             // The selected entities are read until the method returns, so they stay open in this transaction until then.
-            using Transaction tr2 = doc.Database.TransactionManager.StartTransaction();
+            using Transaction tr = doc.Database.TransactionManager.StartTransaction();
             List<Entity> poly = new List<Entity>(); // przygotowuję listę na polyliny
             PromptSelectionOptions options = new PromptSelectionOptions(); // inicjalizacja opisu w selection:
             options.MessageForAdding = "\n" + texts.get("IDS_Lights_Intersections"); // przypisanie opisu
@@ -32,7 +32,7 @@ namespace ZWTraffic.LightsWindow.Utilities
                     foreach (SelectedObject selectedObject in selectionResult.Value) // jedziemy po każdej polylinie
                     {
                         Entity entity;
-                        entity = tr2.GetObject(selectedObject.ObjectId, OpenMode.ForWrite) as Entity; // konwersja object ID na Entity
+                        entity = tr.GetObject(selectedObject.ObjectId, OpenMode.ForWrite) as Entity; // konwersja object ID na Entity
 
                         XData xData;
                         // An entity whose XData cannot be read is treated as untagged and skipped.

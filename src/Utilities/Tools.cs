@@ -25,13 +25,13 @@ namespace ZWTraffic.LightsWindow.Utilities
                 //Check if such Layer exists, if it does not exist, it will create it and reference it to the variable "LayerTableRecord"
                 if (!lt.Has(layerName))
                 {
-                    LayerTableRecord LayerTable = new LayerTableRecord();
-                    LayerTable.Name = layerName;
+                    LayerTableRecord layer = new LayerTableRecord();
+                    layer.Name = layerName;
 
                     // The table is already open for write, so this upgrade changes nothing.
                     lt.UpgradeOpen();
-                    lt.Add(LayerTable);
-                    tr.AddNewlyCreatedDBObject(LayerTable, true);
+                    lt.Add(layer);
+                    tr.AddNewlyCreatedDBObject(layer, true);
                 }
 
                 //Receive layer information from the layer table, mainly ObjectID
