@@ -22,10 +22,8 @@ namespace ZWTraffic.LightsWindow
 		[CommandMethod(_cmdName)]
 		static public void ShuttleTrafficProgram()
 		{
-			{
-				ShuttleTrafficProgram_cmd cmd = new ShuttleTrafficProgram_cmd();
-				cmd.Run();
-			}
+			ShuttleTrafficProgram_cmd cmd = new ShuttleTrafficProgram_cmd();
+			cmd.Run();
 		}
 
 		public override string cmdname()
